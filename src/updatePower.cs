@@ -1,0 +1,134 @@
+using UnityEngine;
+using System;
+
+public class updatePower : MonoBehaviour {
+
+		gunshiTest mGunshiTest;
+		float returnTime = 300;
+		DateTime oldDateTime;
+		bool startState = false;
+		GlobalMethod gm;
+		AddPowerConfig apc;
+
+		void Start () {
+				gm = GetComponent<GlobalMethod>();
+				apc = new AddPowerConfig();
+				if (!PlayerPrefs.HasKey ("LastTime")) {
+						PlayerPrefs.SetString ("LastTime", DateTime.Now.ToString ());
+				}
+				oldDateTime = DateTime.Parse (PlayerPrefs.GetString ("LastTime"));
+
+				if (!oldDateTime.Equals (DateTime.Now)) {
+						SetPower ();				
+				}
+
+				InvokeRepeating ("UpdateTime", 300f, 300f);
+				if(Global.CurrentRole.power >= 20 || Global.CurrentRole.name == null) {
+						startState = false;
+						Global.DaoShuShiJian = string.Empty;
+				} else {
+						startState = true;
+						Global.DaoShuShiJian = "10:00";
+				}
+
+				InvokeRepeating ("UpdateRequestList", 0.1F, 5F);
+				}
+
+		void UpdateTime()
+		{
+				if (!string.IsNullOrEmpty (Global.CurrentRole.name) && Global.CurrentRole.power < 20) {
+						returnTime = 300f;
+						apc.RoleID = Global.CurrentRole._id;
+						apc.PowerNum = 1;
+						gm.AddPower(apc,AddPowerBack);
+
+						if (Global.CurrentRole.power >= 20) {
+								startState = false;
+								Global.DaoShuShiJian = string.Empty;
+						} else {
+								startState = true;
+						}				
+				} else {
+						startState = false;
+						Global.DaoShuShiJian = string.Empty;
+				}
+				}
+
+		void AddPowerBack(string ap)
+		{
+				Global.CurrentRole.power = Convert.ToInt32(ap);
+				if (Global.CurrentRole.power >= 20) {
+						startState = false;
+						Global.DaoShuShiJian = string.Empty;
+				}
+				}
+
+		void UpdateChallengeList()
+		{	
+				if (Global.canUpdateChallengeList == false) {
+						Global.canUpdateChallengeList = true;				
+				}
+				}
+
+		void UpdateRequestList()
+		{
+				if (Global.canUpdateRequestList == false) {
+						Global.canUpdateRequestList = true;				
+				}
+		}
+
+		// Update is called once per frame
+		void Update () {
+				if (startState == true) {
+						Global.DaoShuShiJian = ReturnTime ();
+				} else {
+						if (Global.CurrentRole.power < 20 && Global.CurrentRole.name != null) {
+								startState = true;
+						}
+				}
+				}
+
+		string ReturnTime()
+		{
+				returnTime -= Time.deltaTime;
+				int returnTimeTwo = Convert.ToInt32(returnTime);
+				int num = returnTimeTwo / 60;
+				int num2 = 0;
+				if (num == 0) {
+						num2 = returnTimeTwo;
+				} else {
+						num2 = returnTimeTwo - (num * 60);
+				}
+				string minute = num.ToString("F0");
+				string second = num2.ToString("F0");
+				if (second.Length == 1) {
+						second = "0" + second;				
+				}
+
+				return minute + " : " + second;
+				}
+
+		public void SetPower()
+		{
+				int tempVal = (int)DateTime.Now.Subtract(oldDateTime).TotalMinutes;
+				if(tempVal < 10)
+				{
+						if(Global.CurrentRole.power >= 20) {
+								startState = false;
+								Global.DaoShuShiJian = string.Empty;
+						}
+				}
+				else {
+						Global.AddPower = tempVal / 10;
+						apc.RoleID = Global.CurrentRole._id;
+						apc.PowerNum = Global.AddPower;
+						if(string.IsNullOrEmpty(apc.RoleID))
+						{
+								return;
+						}
+						gm.AddPower(apc,AddPowerBack);
+						Global.AddPower = 0;
+				}
+				PlayerPrefs.SetString ("LastTime", DateTime.Now.ToString ());
+				}
+		}
