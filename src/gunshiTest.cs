@@ -314,7 +314,7 @@ public class gunshiTest : MonoBehaviour
                 NGUITools.SetActive(obj, false);
             }
         }
-        sharing = true;
+        sharing = false;
         if (mTransform != null)
         {
             mGlobalMethod.DeleteLoading();

@@ -149,6 +149,7 @@ public class mainView_007_panel_scene_new2 : MonoBehaviour {
     }
 
     private void OnDragNor(GameObject go, Vector2 delta) {
+        MovePanel(delta, 0.1f, 3);
     }
 
     // Use this for initialization
@@ -245,7 +246,7 @@ public class mainView_007_panel_scene_new2 : MonoBehaviour {
 
         for(int i = 0;i < moveTime; ++i)
         {
-            Vector2 mVector2 = new Vector2(-0.5f, 0.0f);
+            Vector2 mVector2 = new Vector2(0.0f, 0.5f);
             MovePanel(mVector2, 0.1f, 3);
             yield return new WaitForSeconds(0.1f);
         }

@@ -27,6 +27,8 @@ public class rankingListInterfaceUI : MonoBehaviour
 				gridSpringPanel = GridPanel.GetComponent<SpringPanel> ();
 
 				UIEventListener.Get(BackBtn).onClick = BtnBack;
+				UIEventListener.Get(LeftBtn).onClick = BtnLeft;
+				UIEventListener.Get(RightBtn).onClick = BtnRight;
 		}
 
 		void Start()

@@ -1,0 +1,5 @@
+public class AddPowerConfig
+{
+    public string RoleID;
+    public int PowerNum;
+}

@@ -1,0 +1,5 @@
+public class SDKReturnData
+{
+    public int status;
+    public string itemid;
+}

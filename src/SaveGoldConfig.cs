@@ -1,0 +1,6 @@
+public class SaveGoldConfig
+{
+    public int Num;
+    public string RoleId;
+    public int starNum;
+}

@@ -1,0 +1,7 @@
+public class UiLevel
+{
+    public int Level;
+    public int Gold;
+    public string Name;
+    public string SpriteName;
+}
