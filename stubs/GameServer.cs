@@ -25,16 +25,14 @@ public static class GameServer
         switch (method)
         {
             case ExchangeMethod.SaveDiamond:
-                SaveGoldConfig diamond = JsonMapper.ToObject<SaveGoldConfig>(requestJson);
-                role = GetRole(diamond.RoleId);
-                role.DiamondNum = diamond.Num;
-                role.starNum = diamond.starNum;
-                break;
             case ExchangeMethod.SaveGold:
-                SaveGoldConfig gold = JsonMapper.ToObject<SaveGoldConfig>(requestJson);
-                role = GetRole(gold.RoleId);
-                role.money = gold.Num;
-                role.starNum = gold.starNum;
+                SaveGoldConfig save = JsonMapper.ToObject<SaveGoldConfig>(requestJson);
+                role = GetRole(save.RoleId);
+                if (method == ExchangeMethod.SaveDiamond)
+                    role.DiamondNum = save.Num;
+                else
+                    role.money = save.Num;
+                role.starNum = save.starNum;
                 break;
             case ExchangeMethod.DemondToGold:
                 DemondToGoldConfig exchange = JsonMapper.ToObject<DemondToGoldConfig>(requestJson);
