@@ -141,7 +141,9 @@ public class gunshiTest : MonoBehaviour
 
         if (mTransform == null)
         {
-            mTransform = GameObject.Find("gameStart_001_Win_Scoring(Clone)").transform;
+            GameObject scoring = GameObject.Find("gameStart_001_Win_Scoring(Clone)");
+            if (scoring != null)
+                mTransform = scoring.transform;
         }
         if (mTransform != null)
         {

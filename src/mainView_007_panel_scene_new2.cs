@@ -318,7 +318,7 @@ public class mainView_007_panel_scene_new2 : MonoBehaviour {
             int j = mUiLevel.Level - 2;
             if (j > 0)
             {
-                if (Global.CurrentRole.completeList[j.ToString()].Count != 3)
+                if (!Global.CurrentRole.completeList.ContainsKey(j.ToString()) || Global.CurrentRole.completeList[j.ToString()] == null || Global.CurrentRole.completeList[j.ToString()].Count != 3)
                 {
                     NGUITools.SetActive(BuyWin, false);
                     mGlobalMethod.DeleteLoading();
@@ -351,7 +351,7 @@ public class mainView_007_panel_scene_new2 : MonoBehaviour {
             int j = mUiLevel.Level - 2;
             if (j > 0)
             {
-                if (!Global.CurrentRole.completeList.ContainsKey(j.ToString()) || Global.CurrentRole.completeList[j.ToString()].Count != 3)
+                if (!Global.CurrentRole.completeList.ContainsKey(j.ToString()) || Global.CurrentRole.completeList[j.ToString()] == null || Global.CurrentRole.completeList[j.ToString()].Count != 3)
                 {
                     NGUITools.SetActive(BuyWin, false);
                     mGlobalMethod.DeleteLoading();

@@ -36,6 +36,7 @@ public class updatePower : MonoBehaviour {
 
 		void UpdateTime()
 		{
+				PlayerPrefs.SetString ("LastTime", DateTime.Now.ToString ());
 				if (!string.IsNullOrEmpty (Global.CurrentRole.name) && Global.CurrentRole.power < 20) {
 						returnTime = 300f;
 						apc.RoleID = Global.CurrentRole._id;
@@ -129,6 +130,6 @@ public class updatePower : MonoBehaviour {
 						gm.AddPower(apc,AddPowerBack);
 						Global.AddPower = 0;
 				}
-				PlayerPrefs.SetString ("LastTime", DateTime.Now.ToString ());
+				PlayerPrefs.SetString ("LastTime", oldDateTime.AddMinutes (tempVal / 10 * 10).ToString ());
 				}
 		}

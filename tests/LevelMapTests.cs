@@ -89,6 +89,11 @@ public class LevelMapTests
         Assert.False(map.BuyWin.activeSelf);
         Assert.Equal(1000, Scene.Server.money);
         Assert.Empty(Scene.Server.completeList);
+        Global.CurrentRole.completeList["1"] = null;
+        Buy(map, "3");
+        Assert.False(map.BuyWin.activeSelf);
+        Assert.Null(map.transform.FindChild("Loading"));
+        Assert.Empty(Scene.Server.completeList);
     }
 
     [Fact]

@@ -22,6 +22,7 @@ public class PowerAndShareTests
         Assert.Equal("4 : 59", Global.DaoShuShiJian);
         Player.Run(300f, 1f);
         Assert.Equal(new[] { 14, 14 }, new[] { Global.CurrentRole.power, Scene.Server.power });
+        Assert.True(DateTime.Parse(PlayerPrefs.GetString("LastTime")) > DateTime.Now.AddMinutes(-1));
     }
 
     [Fact]
