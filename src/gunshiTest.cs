@@ -254,14 +254,14 @@ public class gunshiTest : MonoBehaviour
         cls.CallStatic("ydmmInit", YDMMAPPID, YDMMAPPKEY);
     }
 
-    public void YDMMBuy(string produceId, int num)
+    public void YDMMBuy(string productId, int num)
     {
         if (Application.platform == RuntimePlatform.WindowsEditor)
             return;
-        if (string.IsNullOrEmpty(produceId))
+        if (string.IsNullOrEmpty(productId))
             return;
         AndroidJavaClass cls = new AndroidJavaClass("net.sourceforge.simcpux.GameSdk");
-        cls.CallStatic("ydmmPay", produceId, num);
+        cls.CallStatic("ydmmPay", productId, num);
     }
 
     private void YDMMCallback(string jsonstr)

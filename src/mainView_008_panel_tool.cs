@@ -15,11 +15,11 @@ public class mainView_008_panel_tool : MonoBehaviour {
     /// <summary>
     /// 需要购买道具的ID
     /// </summary>
-    private string ydmmProduceId;
+    private string ydmmProductId;
     private int GoldNum;
     private int diamondNum;
     private int powerNum;
-    private int powerCoseDiamondNum;
+    private int powerCostDiamondNum;
 
     #region 商店 工控实例
     /// <summary>
@@ -32,7 +32,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
     /// </summary>
     private GameObject mainViewShopWindows;
 
-    private Transform parenTransform;
+    private Transform parentTransform;
 
     /// <summary>
     /// 金币单选按钮
@@ -160,7 +160,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
             RmbUiCheckbox.startsChecked = true;
         }
         UIEventListener.Get(btnToolBack).onClick = onBtnToolBack;
-        parenTransform = GameObject.Find("Contents").transform;
+        parentTransform = GameObject.Find("Contents").transform;
 
         GoldUiCheckbox.onStateChange = OnStateChangeGold;
         RmbUiCheckbox.onStateChange = OnStateChangeRmb;
@@ -206,16 +206,16 @@ public class mainView_008_panel_tool : MonoBehaviour {
         AudioController.Play("24001");
         if (isClick) return;
         isClick = true;
-         if (Global.CurrentRole.DiamondNum < powerCoseDiamondNum)
+         if (Global.CurrentRole.DiamondNum < powerCostDiamondNum)
          {
              mGlobalMethod.DeleteLoading();
              isClick = false;
              NGUITools.SetActive(PowerObjects[0], false);
-             WindowConstans.windowList.Add(9);
+             WindowConstans.windowList.Add(WindowConstans.DIAMOND_ERROR);
          }
          else
          {
-             saveDiamond(powerCoseDiamondNum * -1);
+             saveDiamond(powerCostDiamondNum * -1);
              NGUITools.SetActive(PowerObjects[0], false);
          }
     }
@@ -233,8 +233,8 @@ public class mainView_008_panel_tool : MonoBehaviour {
         if (isClick)
             return;
         isClick = true;
-        mGunshiTest.YDMMBuy(ydmmProduceId, 1);
-        ydmmProduceId = string.Empty;
+        mGunshiTest.YDMMBuy(ydmmProductId, 1);
+        ydmmProductId = string.Empty;
         StartCoroutine(ResetClickState());
         NGUITools.SetActive(RmbWin, false);
     }
@@ -258,7 +258,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
             mGlobalMethod.DeleteLoading();
             isClick = false;
             NGUITools.SetActive(GoldWin, false);
-            WindowConstans.windowList.Add(9);
+            WindowConstans.windowList.Add(WindowConstans.DIAMOND_ERROR);
         }
         else
         {
@@ -266,12 +266,12 @@ public class mainView_008_panel_tool : MonoBehaviour {
             config.DemondNum = Global.CurrentRole.DiamondNum - diamondNum;
             config.GoldNum = Global.CurrentRole.money + GoldNum;
             config.RoleId = Global.CurrentRole._id;
-            mGlobalMethod.DemondToGold(config, DemondeToGoldCallback);
+            mGlobalMethod.DemondToGold(config, DemondToGoldCallback);
             NGUITools.SetActive(GoldWin, false);
         }
     }
 
-    private void DemondeToGoldCallback(Role mRole)
+    private void DemondToGoldCallback(Role mRole)
     {
         if (mRole.owner.Equals(Global.CurrentRole.owner))
         {
@@ -300,7 +300,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
         NGUITools.SetActive(Rmbs, state);
         if (state)
         {
-            ChangeStype();
+            SetRmbPrices();
         }
     }
 
@@ -313,7 +313,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
     private void ClickPower10(GameObject go){
         if (isClick) return;
         powerNum = 20;
-        powerCoseDiamondNum = 20;
+        powerCostDiamondNum = 20;
         NGUITools.SetActive(PowerObjects[0],true);
     }
 
@@ -321,7 +321,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
     {
         if (isClick) return;
         powerNum = 10;
-        powerCoseDiamondNum = 15;
+        powerCostDiamondNum = 15;
         NGUITools.SetActive(PowerObjects[0], true);
     }
 
@@ -329,7 +329,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
     {
         if (isClick) return;
         powerNum = 5;
-        powerCoseDiamondNum = 10;
+        powerCostDiamondNum = 10;
         NGUITools.SetActive(PowerObjects[0], true);
     }
 
@@ -337,7 +337,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
     {
         if (isClick) return;
         powerNum = 2;
-        powerCoseDiamondNum = 5;
+        powerCostDiamondNum = 5;
         NGUITools.SetActive(PowerObjects[0], true);
     }
 
@@ -345,9 +345,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
     {
         if (isClick)
             return;
-        int Moneynum = Convert.ToInt32(RmbUiLabels[3].text);
-        int Diamondnum = Convert.ToInt32(DiamondsNum[3]);
-        diamondNum = Diamondnum;
+        diamondNum = Convert.ToInt32(DiamondsNum[3]);
         NGUITools.SetActive(RmbWin, true);
     }
     
@@ -355,10 +353,8 @@ public class mainView_008_panel_tool : MonoBehaviour {
     {
         if (isClick)
             return;
-        int Moneynum = Convert.ToInt32(RmbUiLabels[2].text);
-        int Diamondnum = Convert.ToInt32(DiamondsNum[2]);
-        diamondNum = Diamondnum;
-        ydmmProduceId = "PAYCODE_PLACEHOLDER_50";
+        diamondNum = Convert.ToInt32(DiamondsNum[2]);
+        ydmmProductId = "PAYCODE_PLACEHOLDER_50";
         NGUITools.SetActive(RmbWin, true);
     }
 
@@ -366,10 +362,8 @@ public class mainView_008_panel_tool : MonoBehaviour {
     {
         if (isClick)
             return;
-        int Moneynum = Convert.ToInt32(RmbUiLabels[1].text);
-        int Diamondnum = Convert.ToInt32(DiamondsNum[1]);
-        diamondNum = Diamondnum;
-        ydmmProduceId = "PAYCODE_PLACEHOLDER_20";
+        diamondNum = Convert.ToInt32(DiamondsNum[1]);
+        ydmmProductId = "PAYCODE_PLACEHOLDER_20";
         NGUITools.SetActive(RmbWin, true);
     }
 
@@ -377,10 +371,8 @@ public class mainView_008_panel_tool : MonoBehaviour {
     {
         if (isClick)
             return;
-        int Moneynum = Convert.ToInt32(RmbUiLabels[0].text);
-        int Diamondnum = Convert.ToInt32(DiamondsNum[0]);
-        diamondNum = Diamondnum;
-        ydmmProduceId = "PAYCODE_PLACEHOLDER_10";
+        diamondNum = Convert.ToInt32(DiamondsNum[0]);
+        ydmmProductId = "PAYCODE_PLACEHOLDER_10";
         NGUITools.SetActive(RmbWin, true);
     }
     private void ClickGold100(GameObject go)
@@ -432,7 +424,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
     private void onBtnToolBack(GameObject mGameObject){
         AudioController.Play("24001");
         GameObject winGo = Instantiate(mainViewShopWindows) as GameObject;
-        winGo.transform.parent = parenTransform;
+        winGo.transform.parent = parentTransform;
         winGo.transform.localPosition = Vector3.zero;
         winGo.transform.localScale = Vector3.one;
         Destroy(gameObject);
@@ -441,8 +433,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
     private void saveDiamond(int diamond){
         mGlobalMethod.CreateLoading(transform);
         SaveGoldConfig mConfig = new SaveGoldConfig();
-        int mNum = diamond + Global.CurrentRole.DiamondNum;
-        mConfig.Num = mNum;
+        mConfig.Num = diamond + Global.CurrentRole.DiamondNum;
         mConfig.RoleId = Global.CurrentRole._id;
         mConfig.starNum = Global.CurrentRole.starNum;
         mGlobalMethod.SaveDiamond(mConfig, saveDiamondCallback);
@@ -489,17 +480,17 @@ public class mainView_008_panel_tool : MonoBehaviour {
     {
         Transform gridTransform = MUiGrid.transform;
         //遍历字典，并使用预设创建对应的元素
-        foreach (KeyValuePair<string, UiGift> VARIABLE in Global.Gifts)
+        foreach (KeyValuePair<string, UiGift> gift in Global.Gifts)
         {
-            GameObject prefab = Instantiate(GiftPrefab) as GameObject;
-            prefab.name = VARIABLE.Key;
-            prefab.transform.parent = gridTransform;
-            prefab.transform.localPosition = Vector3.zero;
-            prefab.transform.localScale = Vector3.one;
+            GameObject giftItem = Instantiate(GiftPrefab) as GameObject;
+            giftItem.name = gift.Key;
+            giftItem.transform.parent = gridTransform;
+            giftItem.transform.localPosition = Vector3.zero;
+            giftItem.transform.localScale = Vector3.one;
         }
     }
 
-    private void ChangeStype()
+    private void SetRmbPrices()
     {
         //对钻石数量数组进行初始化，隐藏最后一个选项
         DiamondsNum = new string[] { string.Empty, string.Empty, string.Empty, string.Empty };
