@@ -73,7 +73,7 @@ public class mainView_007_panel_scene_new2 : MonoBehaviour {
     /// <summary>
     /// 是否在拖动，在不能连续点击
     /// </summary>
-    private bool isDrop = false;
+    private bool isDragging = false;
 
     private Transform contectsTransform;
 
@@ -130,7 +130,6 @@ public class mainView_007_panel_scene_new2 : MonoBehaviour {
             winGo.transform.parent = mainviewUI.Init.contectsTransform;
             winGo.transform.localPosition = Vector3.zero;
             winGo.transform.localScale = Vector3.one;
-            winGo = null;
             Destroy(gameObject);
         }
         else if (go.name.Equals(RechargeBtns[1].name)) {
@@ -177,14 +176,13 @@ public class mainView_007_panel_scene_new2 : MonoBehaviour {
 
     private void InitializeLevels()
     {
-        int level = Global.Levels.Count;
         foreach (string s in Global.Levels.Keys)
         {
-            GameObject prefab = Instantiate(LevelPrefab) as GameObject;
-            prefab.name = s;
-            prefab.transform.parent = GridTransform;
-            prefab.transform.localPosition = Vector3.zero;
-            prefab.transform.localScale = Vector3.one;
+            GameObject levelItem = Instantiate(LevelPrefab) as GameObject;
+            levelItem.name = s;
+            levelItem.transform.parent = GridTransform;
+            levelItem.transform.localPosition = Vector3.zero;
+            levelItem.transform.localScale = Vector3.one;
         }
         mUiGrid.repositionNow = true;
     }
@@ -194,17 +192,16 @@ public class mainView_007_panel_scene_new2 : MonoBehaviour {
         if (Mathf.Abs(delta.y) < 0.2f)
             return;
         Vector3 tarV3 = targetGO.transform.localPosition;
-        if (!isDrop)
+        if (!isDragging)
         {
-            isDrop = true;
+            isDragging = true;
             float minY = GridCell * (mUiGrid.transform.childCount - showCount);
             if (delta.y < 0 && tarV3.y > 0)
             {
                 TweenPosition tp = TweenPosition.Begin(targetGO, duration, new Vector3(tarV3.x, tarV3.y - GridCell, tarV3.z));
                 tp.onFinished = (tween) =>
                 {
-                    isDrop = false;
-                    return;
+                    isDragging = false;
                 };
             }
             else if (delta.y > 0 && tarV3.y < minY)
@@ -212,14 +209,12 @@ public class mainView_007_panel_scene_new2 : MonoBehaviour {
                 TweenPosition tp = TweenPosition.Begin(targetGO, duration, new Vector3(tarV3.x, tarV3.y + GridCell, tarV3.z));
                 tp.onFinished = (tween) =>
                 {
-                    isDrop = false;
-                    return;
+                    isDragging = false;
                 };
             }
             else
             {
-                isDrop = false;
-                return;
+                isDragging = false;
             }
         }
     }
@@ -246,8 +241,7 @@ public class mainView_007_panel_scene_new2 : MonoBehaviour {
 
         for(int i = 0;i < moveTime; ++i)
         {
-            Vector2 mVector2 = new Vector2(0.0f, 0.5f);
-            MovePanel(mVector2, 0.1f, 3);
+            MovePanel(new Vector2(0.0f, 0.5f), 0.1f, 3);
             yield return new WaitForSeconds(0.1f);
         }
     }
@@ -396,8 +390,8 @@ public class mainView_007_panel_scene_new2 : MonoBehaviour {
     /// 更新关卡看板状态 
     /// </summary>
     private void UpdateLevelState(){
-        GameObject mStartLevelObject = selectBigLevelGameObject.transform.FindChild("btn_buy").gameObject;
-        NGUITools.SetActive(mStartLevelObject, false);
+        GameObject btnBuy = selectBigLevelGameObject.transform.FindChild("btn_buy").gameObject;
+        NGUITools.SetActive(btnBuy, false);
     }
     #endregion
 
