@@ -85,21 +85,18 @@ public class rankingListInterfaceUI : MonoBehaviour
 
 		void InitializePrefab()
 		{
-				Dictionary<string,Role>dict = Global.TenRoles;
-				
-				foreach (Role role in dict.Values) {
-						GameObject toolItem = Instantiate(RankingPrefab) as GameObject;
+				foreach (Role role in Global.TenRoles.Values) {
+						GameObject rankingItem = Instantiate(RankingPrefab) as GameObject;
 
-						string tempString=role.rankings.ToString();
+						string itemName=role.rankings.ToString();
 				      	if(role.rankings<10)
-					 			tempString="0"+tempString;
-				 	   toolItem.name = tempString;
-						toolItem.transform.parent = RankingTransform;
-						toolItem.transform.localPosition = Vector3.zero;
-						toolItem.transform.localScale = Vector3.one;
+					 			itemName="0"+itemName;
+				 	   rankingItem.name = itemName;
+						rankingItem.transform.parent = RankingTransform;
+						rankingItem.transform.localPosition = Vector3.zero;
+						rankingItem.transform.localScale = Vector3.one;
 						
-						RankingManager rm = toolItem.GetComponent<RankingManager>();
-						rm.SetRoleConfig(role);
+						rankingItem.GetComponent<RankingManager>().SetRoleConfig(role);
 				}
 
 				MUiGrid.repositionNow = true;	
