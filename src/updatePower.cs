@@ -92,16 +92,16 @@ public class updatePower : MonoBehaviour {
 		string ReturnTime()
 		{
 				returnTime -= Time.deltaTime;
-				int returnTimeTwo = Convert.ToInt32(returnTime);
-				int num = returnTimeTwo / 60;
-				int num2 = 0;
-				if (num == 0) {
-						num2 = returnTimeTwo;
+				int totalSeconds = Convert.ToInt32(returnTime);
+				int minutes = totalSeconds / 60;
+				int seconds = 0;
+				if (minutes == 0) {
+						seconds = totalSeconds;
 				} else {
-						num2 = returnTimeTwo - (num * 60);
+						seconds = totalSeconds - (minutes * 60);
 				}
-				string minute = num.ToString("F0");
-				string second = num2.ToString("F0");
+				string minute = minutes.ToString("F0");
+				string second = seconds.ToString("F0");
 				if (second.Length == 1) {
 						second = "0" + second;				
 				}
@@ -111,8 +111,8 @@ public class updatePower : MonoBehaviour {
 
 		public void SetPower()
 		{
-				int tempVal = (int)DateTime.Now.Subtract(oldDateTime).TotalMinutes;
-				if(tempVal < 10)
+				int minutesAway = (int)DateTime.Now.Subtract(oldDateTime).TotalMinutes;
+				if(minutesAway < 10)
 				{
 						if(Global.CurrentRole.power >= 20) {
 								startState = false;
@@ -120,7 +120,7 @@ public class updatePower : MonoBehaviour {
 						}
 				}
 				else {
-						Global.AddPower = tempVal / 10;
+						Global.AddPower = minutesAway / 10;
 						apc.RoleID = Global.CurrentRole._id;
 						apc.PowerNum = Global.AddPower;
 						if(string.IsNullOrEmpty(apc.RoleID))
@@ -130,6 +130,6 @@ public class updatePower : MonoBehaviour {
 						gm.AddPower(apc,AddPowerBack);
 						Global.AddPower = 0;
 				}
-				PlayerPrefs.SetString ("LastTime", oldDateTime.AddMinutes (tempVal / 10 * 10).ToString ());
+				PlayerPrefs.SetString ("LastTime", oldDateTime.AddMinutes (minutesAway / 10 * 10).ToString ());
 				}
 		}
