@@ -18,7 +18,7 @@ public class gunshiTest : MonoBehaviour
     public static string YDMMAPPID = "YOUR_APP_ID";                                 //应用ＩＤ
     public static string YDMMAPPKEY = "YOUR_APP_KEY";                               //应用密匙
     private bool sharing = false;
-    private Transform mTransform;
+    private Transform scoringTransform;
 
     void Awake()
     {
@@ -139,15 +139,15 @@ public class gunshiTest : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         cls.CallStatic("sinaweiboShare", path);
 
-        if (mTransform == null)
+        if (scoringTransform == null)
         {
             GameObject scoring = GameObject.Find("gameStart_001_Win_Scoring(Clone)");
             if (scoring != null)
-                mTransform = scoring.transform;
+                scoringTransform = scoring.transform;
         }
-        if (mTransform != null)
+        if (scoringTransform != null)
         {
-            mGlobalMethod.CreateLoading(mTransform);
+            mGlobalMethod.CreateLoading(scoringTransform);
         }
     }
 
@@ -317,7 +317,7 @@ public class gunshiTest : MonoBehaviour
             }
         }
         sharing = false;
-        if (mTransform != null)
+        if (scoringTransform != null)
         {
             mGlobalMethod.DeleteLoading();
         }
