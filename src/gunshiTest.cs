@@ -254,14 +254,14 @@ public class gunshiTest : MonoBehaviour
         cls.CallStatic("ydmmInit", YDMMAPPID, YDMMAPPKEY);
     }
 
-    public void YDMMBuy(string productId, int num)
+    public void YDMMBuy(string produceId, int num)
     {
         if (Application.platform == RuntimePlatform.WindowsEditor)
             return;
-        if (string.IsNullOrEmpty(productId))
+        if (string.IsNullOrEmpty(produceId))
             return;
         AndroidJavaClass cls = new AndroidJavaClass("net.sourceforge.simcpux.GameSdk");
-        cls.CallStatic("ydmmPay", productId, num);
+        cls.CallStatic("ydmmPay", produceId, num);
     }
 
     private void YDMMCallback(string jsonstr)

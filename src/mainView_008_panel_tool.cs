@@ -15,7 +15,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
     /// <summary>
     /// 需要购买道具的ID
     /// </summary>
-    private string ydmmProductId;
+    private string ydmmProduceId;
     private int GoldNum;
     private int diamondNum;
     private int powerNum;
@@ -233,8 +233,8 @@ public class mainView_008_panel_tool : MonoBehaviour {
         if (isClick)
             return;
         isClick = true;
-        mGunshiTest.YDMMBuy(ydmmProductId, 1);
-        ydmmProductId = string.Empty;
+        mGunshiTest.YDMMBuy(ydmmProduceId, 1);
+        ydmmProduceId = string.Empty;
         StartCoroutine(ResetClickState());
         NGUITools.SetActive(RmbWin, false);
     }
@@ -354,7 +354,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
         if (isClick)
             return;
         diamondNum = Convert.ToInt32(DiamondsNum[2]);
-        ydmmProductId = "PAYCODE_PLACEHOLDER_50";
+        ydmmProduceId = "PAYCODE_PLACEHOLDER_50";
         NGUITools.SetActive(RmbWin, true);
     }
 
@@ -363,7 +363,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
         if (isClick)
             return;
         diamondNum = Convert.ToInt32(DiamondsNum[1]);
-        ydmmProductId = "PAYCODE_PLACEHOLDER_20";
+        ydmmProduceId = "PAYCODE_PLACEHOLDER_20";
         NGUITools.SetActive(RmbWin, true);
     }
 
@@ -372,7 +372,7 @@ public class mainView_008_panel_tool : MonoBehaviour {
         if (isClick)
             return;
         diamondNum = Convert.ToInt32(DiamondsNum[0]);
-        ydmmProductId = "PAYCODE_PLACEHOLDER_10";
+        ydmmProduceId = "PAYCODE_PLACEHOLDER_10";
         NGUITools.SetActive(RmbWin, true);
     }
     private void ClickGold100(GameObject go)
