@@ -345,7 +345,9 @@ public class mainView_008_panel_tool : MonoBehaviour {
     {
         if (isClick)
             return;
-        diamondNum = Convert.ToInt32(DiamondsNum[3]);
+        int Moneynum = Convert.ToInt32(RmbUiLabels[3].text);
+        int Diamondnum = Convert.ToInt32(DiamondsNum[3]);
+        diamondNum = Diamondnum;
         NGUITools.SetActive(RmbWin, true);
     }
     
@@ -353,7 +355,9 @@ public class mainView_008_panel_tool : MonoBehaviour {
     {
         if (isClick)
             return;
-        diamondNum = Convert.ToInt32(DiamondsNum[2]);
+        int Moneynum = Convert.ToInt32(RmbUiLabels[2].text);
+        int Diamondnum = Convert.ToInt32(DiamondsNum[2]);
+        diamondNum = Diamondnum;
         ydmmProduceId = "PAYCODE_PLACEHOLDER_50";
         NGUITools.SetActive(RmbWin, true);
     }
@@ -362,7 +366,9 @@ public class mainView_008_panel_tool : MonoBehaviour {
     {
         if (isClick)
             return;
-        diamondNum = Convert.ToInt32(DiamondsNum[1]);
+        int Moneynum = Convert.ToInt32(RmbUiLabels[1].text);
+        int Diamondnum = Convert.ToInt32(DiamondsNum[1]);
+        diamondNum = Diamondnum;
         ydmmProduceId = "PAYCODE_PLACEHOLDER_20";
         NGUITools.SetActive(RmbWin, true);
     }
@@ -371,7 +377,9 @@ public class mainView_008_panel_tool : MonoBehaviour {
     {
         if (isClick)
             return;
-        diamondNum = Convert.ToInt32(DiamondsNum[0]);
+        int Moneynum = Convert.ToInt32(RmbUiLabels[0].text);
+        int Diamondnum = Convert.ToInt32(DiamondsNum[0]);
+        diamondNum = Diamondnum;
         ydmmProduceId = "PAYCODE_PLACEHOLDER_10";
         NGUITools.SetActive(RmbWin, true);
     }
